@@ -165,6 +165,11 @@ public class Enemy : MonoBehaviour {
 				ColdEffect();
 			}
 			
+			if (blnReversed && Time.time > fltStopReverse) {
+				blnReversed = false;
+				aiPath.target = objHeart.transform;
+			}
+			
 			if (blnPoison) {
 				PoisonEffect ();
 			}

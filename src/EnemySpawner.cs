@@ -303,7 +303,7 @@ public class EnemySpawner : MonoBehaviour {
 					intLevel = 1;		// start from two (1st is prep)
 					fltTimeToResume = fltTimeToWait + Time.time +  objEnemyArray[intLevel].fltAdditionalWaitTime;
 				} else {
-					StopCoroutine ("SetTimer");
+					StopCoroutine ("SetTime");
 					StartCoroutine (CheckIfOver ());
 				}
 			}

@@ -282,6 +282,7 @@ public class Stats : MonoBehaviour {
 	
     // Update is called once per frame
     void Update() {
+		FPS();
 		// While either radial menu is open, the camera does not pan and the keys are ignored.
 		if(_radialMenu.IsOpen || _radialPlayerMenu.IsOpen) {
 			return;
