@@ -97,8 +97,9 @@ public static class Scenes {
 		ape.objArray = lstCreeps.ToArray ();
 
 		dfPanel pnlSettings = Ctl<dfPanel> ("SettingsPanel", gui, 880, 130, 400, 300);
-		FPSManager fm = pnlSettings.gameObject.AddComponent<FPSManager>();
-		fm.slider = Ctl<dfSlider> ("FPSSlider", pnlSettings, 20, 20, 300, 30);
+		dfSlider sldFps = Ctl<dfSlider> ("FPSSlider", pnlSettings, 20, 20, 300, 30);
+		FPSManager fm = sldFps.gameObject.AddComponent<FPSManager>();
+		fm.slider = sldFps;
 		fm.slider.MinValue = 30;
 		fm.slider.MaxValue = 60;
 		fm.lblLabel = Label ("lblFPS", pnlSettings, 330, 20, "");
@@ -367,7 +368,7 @@ public static class Scenes {
 		stats._panel = pnlUpgrade;
 
 		// the pause menu
-		dfPanel pnlMenu = Ctl<dfPanel> ("Menu", gui, 440, 200, 400, 200, null, false);
+		dfPanel pnlMenu = Ctl<dfPanel> ("PauseMenu", gui, 440, 200, 400, 200, null, false);
 		Label ("lblPaused", pnlMenu, 140, 80, "Paused");
 		stats.MainMenu = pnlMenu.gameObject.AddComponent<dfRadialMenu>();
 

@@ -46,3 +46,38 @@ public abstract class HostTest {
 		return Get<Stats> ("Stats");
 	}
 }
+
+public abstract class LevelTest : HostTest {
+
+	protected static string Text (string strName) {
+		dfControl c = Host.Shown (strName);
+		return c is dfLabel lbl ? lbl.Text : (c as dfButton)?.Text;
+	}
+
+	/// <summary>Builds a tower through the build menu on the tile at that ground point.</summary>
+	protected Player Place (string strTower, float x, float z) {
+		Run ("tapworld " + x + " " + z, "click " + strTower);
+		Rotorz.Tile.TileSystem ts = Get<Rotorz.Tile.TileSystem> ("TileSystem");
+		Rotorz.Tile.TileData td = ts.GetTile (ts.ClosestTileIndexFromWorld (new Vector3 (x, 0, z)).row, ts.ClosestTileIndexFromWorld (new Vector3 (x, 0, z)).column);
+		return td == null ? null : td.gameObject.GetComponent<Player> ();
+	}
+
+	/// <summary>One monster of a wave's stream, spawned by the spawner at that ground point.</summary>
+	protected Enemy Spawn (int intWave, int intStream, float x, float z) {
+		EnemySpawner es = Get<EnemySpawner> ("EnemySpawner");
+		EnemyArray ea = es.objEnemyArray[intWave];
+		System.Func<string, object> field = s => typeof (EnemyArray).GetField (s + intStream).GetValue (ea);
+		GameObject objPoint = new GameObject ("TestPoint");
+		objPoint.transform.position = new Vector3 (x, 0, z);
+		typeof (EnemySpawner).GetMethod ("Spawn", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+			.Invoke (es, new[] { field ("objCreep"), objPoint, field ("fltHealth"), field ("objTarget"), (object)ea.intAdditionalGold });
+		Enemy eFound = null;
+		foreach (Enemy e in Object.FindObjectsOfType (typeof (Enemy))) {
+			if (e.transform.position == objPoint.transform.position) {
+				eFound = e;
+			}
+		}
+		Object.Destroy (objPoint);
+		return eFound;
+	}
+}

@@ -104,6 +104,9 @@ public class dfControl : MonoBehaviour
 	/// <summary>The top-left corner in GUI pixels from the screen's top-left.</summary>
 	public Vector2 GuiPosition { get { return Parent == null ? v2Position : Parent.GuiPosition + v2Position; } }
 
+	/// <summary>Whether hit tests find it; a health bar lets clicks through to what lies under it.</summary>
+	public virtual bool IsInteractive { get { return true; } }
+
 	/// <summary>What the host prints for this control; null for none.</summary>
 	public virtual string ShownText { get { return null; } }
 }
@@ -183,5 +186,6 @@ public class dfProgressBar : dfControl
 	public float MinValue { get { return fltMin; } set { fltMin = value; } }
 	public float MaxValue { get { return fltMax; } set { fltMax = value; fltValue = Mathf.Clamp(fltValue, fltMin, fltMax); } }
 	public float Value { get { return fltValue; } set { fltValue = Mathf.Clamp(value, fltMin, fltMax); } }
+	public override bool IsInteractive { get { return false; } }
 	public override string ShownText { get { return fltValue.ToString("0.##") + "/" + fltMax.ToString("0.##"); } }
 }

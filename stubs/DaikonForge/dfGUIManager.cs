@@ -30,7 +30,7 @@ public class dfGUIManager : MonoBehaviour
 		foreach (dfControl c in Controls())
 		{
 			Vector2 v2Pos = c.GuiPosition;
-			if (c.IsShown && v2.x >= v2Pos.x && v2.y >= v2Pos.y && v2.x <= v2Pos.x + c.Size.x && v2.y <= v2Pos.y + c.Size.y) cTop = c;
+			if (c.IsShown && c.IsInteractive && v2.x >= v2Pos.x && v2.y >= v2Pos.y && v2.x <= v2Pos.x + c.Size.x && v2.y <= v2Pos.y + c.Size.y) cTop = c;
 		}
 		return cTop;
 	}
