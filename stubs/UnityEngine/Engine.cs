@@ -206,6 +206,12 @@ namespace UnityEngine
 				return arrTo;
 			}
 			Type t = objValue.GetType();
+			if (objValue is IList lst)
+			{
+				IList lstTo = (IList)Activator.CreateInstance(t);
+				foreach (object o2 in lst) lstTo.Add(CopyValue(o2, dicMap));
+				return lstTo;
+			}
 			if (t.IsClass && t != typeof(string) && t.IsDefined(typeof(SerializableAttribute), false))
 			{
 				object objTo = Activator.CreateInstance(t);
