@@ -150,6 +150,17 @@ public static class Scenes {
 		return go;
 	}
 
+	static Destroyer DestroyerMonster (string strName, float fltSpeed, int intCoins, GameObject objMissile, float fltTimeToWait) {
+		GameObject go = Monster (strName, Enemy.EnemyType.Destroyer, fltSpeed, intCoins);
+		go.GetComponent<Animator>().AddEvent ("Roar", "Attack");
+		go.GetComponent<Animator>().AddEvent ("Roar", "EndRoar");
+		Destroyer destroyer = go.AddComponent<Destroyer>();
+		destroyer.objWeapon = objMissile;
+		destroyer.objMouth = Go ("Mouth", go, 0, 1, 0.5f);
+		destroyer.fltTimeToWait = fltTimeToWait;
+		return destroyer;
+	}
+
 	static GameObject Effect (string strName, float fltLifetime = 1f) {
 		GameObject go = Prefab (strName);
 		go.AddComponent<ParticleSystem>();
@@ -441,26 +452,15 @@ public static class Scenes {
 		Troll troll = objTroll.AddComponent<Troll>();
 		troll.fltWaitTimeForRegen = 1;
 		troll.fltRegenAmount = 1;
-		GameObject objDestroyer = Monster ("Destroyer", Enemy.EnemyType.Destroyer, 1.2f, 15);
-		objDestroyer.GetComponent<Animator>().AddEvent ("Roar", "Attack");
-		objDestroyer.GetComponent<Animator>().AddEvent ("Roar", "EndRoar");
-		Destroyer destroyer = objDestroyer.AddComponent<Destroyer>();
-		destroyer.objWeapon = objMissile;
-		destroyer.objMouth = Go ("Mouth", objDestroyer, 0, 1, 0.5f);
-		destroyer.fltTimeToWait = 4;
+		GameObject objDestroyer = DestroyerMonster ("Destroyer", 1.2f, 15, objMissile, 4).gameObject;
 		GameObject objBoss = null;
 		if (blnLevel2) {
-			objBoss = Monster ("DestroyerBoss", Enemy.EnemyType.Destroyer, 1, 30);
-			objBoss.GetComponent<Animator>().AddEvent ("Roar", "Attack");
-			objBoss.GetComponent<Animator>().AddEvent ("Roar", "EndRoar");
-			objBoss.GetComponent<Enemy>().blnBoss = true;
-			objBoss.GetComponent<Enemy>().intTotalHeartsToTake = 5;
-			Destroyer boss = objBoss.AddComponent<Destroyer>();
-			boss.objWeapon = objMissile;
-			boss.objMouth = Go ("Mouth", objBoss, 0, 1, 0.5f);
-			boss.fltTimeToWait = 6;
+			Destroyer boss = DestroyerMonster ("DestroyerBoss", 1, 30, objMissile, 6);
 			boss.blnDaBoss = true;
 			boss.blnNotFinal = true;
+			objBoss = boss.gameObject;
+			objBoss.GetComponent<Enemy>().blnBoss = true;
+			objBoss.GetComponent<Enemy>().intTotalHeartsToTake = 5;
 		}
 
 		// ---- the spawner and its waves ----

@@ -52,12 +52,12 @@ namespace UnityEngine
 
 		internal static void RequestLoad(int intIndex) { intPendingLevel = intIndex; }
 
-		/// <summary>Destroys the scene's objects but those kept, then builds and wakes the scene.</summary>
+		/// <summary>Destroys the scene's objects but those kept (and prefabs), then builds and wakes the scene.</summary>
 		public static void Load(int intIndex)
 		{
 			if (intIndex < 0 || intIndex >= lstScenes.Count) { Record("exception: no scene " + intIndex); return; }
 			foreach (GameObject go in lstObjects.ToArray())
-				if (go.transform.parent == null && !go.blnKeep) DestroyObject(go);
+				if (go.transform.parent == null && !go.blnKeep && !go.blnPrefab) DestroyObject(go);
 			setTouching.Clear();
 			Application.intLoaded = intIndex;
 			Time.dblLevelStart = Time.dblTime;

@@ -208,7 +208,7 @@ namespace UnityEngine
 		static System.Random rnd = new System.Random();
 		public static void InitState(int seed) { rnd = new System.Random(seed); }
 		public static int Range(int min, int max) { return max <= min ? min : rnd.Next(min, max); }
-		public static float Range(float min, float max) { return min + (float)rnd.NextDouble() * (max - min); }
+		public static float Range(float min, float max) { return min + rnd.Next(0, (1 << 24) + 1) / (float)(1 << 24) * (max - min); }
 	}
 
 	public static class Time
