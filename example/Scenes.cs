@@ -37,11 +37,15 @@ public static class Scenes {
 		Go ("CreatePersistentObjects").AddComponent<CreatePersistentObjects>().objToCreate = new[] { objAudio, objData, objMusic };
 	}
 
-	static void Splash () {
+	/// <summary>A screen's start: the persistent objects, a camera and a full-screen panel under the GUI root.</summary>
+	static dfPanel ScreenPanel (string strPanel) {
 		Persistent ();
 		Camera ("Main Camera", 0, 10, 0, 60);
-		dfGUIManager gui = Gui ();
-		dfPanel pnl = Ctl<dfPanel> ("SplashPanel", gui, 0, 0, 1280, 720);
+		return Ctl<dfPanel> (strPanel, Gui (), 0, 0, 1280, 720);
+	}
+
+	static void Splash () {
+		dfPanel pnl = ScreenPanel ("SplashPanel");
 		StartGame sg = pnl.gameObject.AddComponent<StartGame>();
 		Audio (pnl.gameObject);
 		sg.soundToPlay = new AudioClip ("SplashStart");
@@ -49,7 +53,7 @@ public static class Scenes {
 		Label ("lblTitle", pnl, 540, 200, "Tap to start");
 		dfSprite sprTap = Ctl<dfSprite> ("TapHint", pnl, 540, 400, 200, 40);
 		sprTap.gameObject.SetActive (false);
-		sg.sprLoading = Ctl<dfSprite> ("Loading", gui, 540, 600, 200, 40, null, false);
+		sg.sprLoading = Ctl<dfSprite> ("Loading", pnl.GetManager (), 540, 600, 200, 40, null, false);
 		WaitToActivate wta = Go ("WaitToActivate").AddComponent<WaitToActivate>();
 		wta.obj = new[] { new WaitToActivate.ObjToActivateArray { objToActivate = sprTap.gameObject, fltWaitToActivate = 1.5f } };
 	}
@@ -111,10 +115,7 @@ public static class Scenes {
 	}
 
 	static void StoryBoard () {
-		Persistent ();
-		Camera ("Main Camera", 0, 10, 0, 60);
-		dfGUIManager gui = Gui ();
-		dfPanel pnl = Ctl<dfPanel> ("StoryPanel", gui, 0, 0, 1280, 720);
+		dfPanel pnl = ScreenPanel ("StoryPanel");
 		StoryBoard sb = pnl.gameObject.AddComponent<StoryBoard>();
 		sb.lblStoryBoard = Ctl<dfLabel> ("lblStory", pnl, 100, 100, 1000, 100, "");
 		sb.btnPrevious = Button ("Previous", pnl, 100, 600, null, false);
@@ -128,10 +129,7 @@ public static class Scenes {
 	}
 
 	static void Ads () {
-		Persistent ();
-		Camera ("Main Camera", 0, 10, 0, 60);
-		dfGUIManager gui = Gui ();
-		dfPanel pnl = Ctl<dfPanel> ("AdsPanel", gui, 0, 0, 1280, 720);
+		dfPanel pnl = ScreenPanel ("AdsPanel");
 		Ads ads = pnl.gameObject.AddComponent<Ads>();
 		ads.btnQuit = Button ("Quit", pnl, 1160, 20, null, false);
 	}
