@@ -175,7 +175,6 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public bool CompareTag(string strTag) { return gameObject.tag == strTag; }
-		public void SendMessage(string methodName, object value) { Engine.Send(gameObject, methodName, value); }
 	}
 
 	public class Behaviour : Component
@@ -195,8 +194,6 @@ namespace UnityEngine
 				else if (!value && blnOnEnabled) { blnOnEnabled = false; Engine.Invoke(this, "OnDisable"); }
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return blnEnabled && gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -258,8 +255,6 @@ namespace UnityEngine
 		}
 
 		public Transform root { get { return trParent == null ? this : trParent.root; } }
-		public int childCount { get { return lstChildren.Count; } }
-		public Transform GetChild(int index) { return lstChildren[index]; }
 		public IEnumerator GetEnumerator() { return new List<Transform>(lstChildren).GetEnumerator(); }
 		internal void SetSiblingFirst() { if (trParent != null) { trParent.lstChildren.Remove(this); trParent.lstChildren.Insert(0, this); } }
 
