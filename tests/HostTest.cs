@@ -31,11 +31,6 @@ public abstract class HostTest {
 		return GameObject.Find (strObject).GetComponent<T>();
 	}
 
-	/// <summary>The lines printed since the mark, for checks on what happened after it.</summary>
-	protected List<string> Since (int intMark) {
-		return lstOut.GetRange (intMark, lstOut.Count - intMark);
-	}
-
 	protected int Count (string strLine) {
 		return lstOut.FindAll (s => s == strLine).Count;
 	}
@@ -58,7 +53,8 @@ public abstract class LevelTest : HostTest {
 	protected Player Place (string strTower, float x, float z) {
 		Run ("tapworld " + x + " " + z, "click " + strTower);
 		Rotorz.Tile.TileSystem ts = Get<Rotorz.Tile.TileSystem> ("TileSystem");
-		Rotorz.Tile.TileData td = ts.GetTile (ts.ClosestTileIndexFromWorld (new Vector3 (x, 0, z)).row, ts.ClosestTileIndexFromWorld (new Vector3 (x, 0, z)).column);
+		Rotorz.Tile.TileIndex ti = ts.ClosestTileIndexFromWorld (new Vector3 (x, 0, z));
+		Rotorz.Tile.TileData td = ts.GetTile (ti.row, ti.column);
 		return td == null ? null : td.gameObject.GetComponent<Player> ();
 	}
 
