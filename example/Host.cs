@@ -131,6 +131,13 @@ public static class Host {
 		case "wait":
 			Engine.Wait (F (strArg));
 			break;
+		case "shot":
+			// Ticks each TakeAScreenShot's box, as a developer would in Unity's inspector.
+			foreach (TakeAScreenShot tas in UnityEngine.Object.FindObjectsOfType (typeof (TakeAScreenShot))) {
+				tas.blnTakeShot = true;
+			}
+			Engine.Frame ();
+			break;
 		case "show":
 			Show ();
 			break;

@@ -83,7 +83,9 @@ public static class Scenes {
 		dfPanel pnlAlmanac = Ctl<dfPanel> ("AlmanacPanel", gui, 420, 130, 440, 300);
 		Button ("Previous", pnlAlmanac, 20, 240);
 		Button ("Next", pnlAlmanac, 320, 240);
-		Button ("AlmanacHome", pnlAlmanac, 170, 240, "Home");
+		CreditPanelEvents cpeAlmanac = pnlAlmanac.gameObject.AddComponent<CreditPanelEvents>();
+		cpeAlmanac.panelMain = pnlMain;
+		cpeAlmanac.btnHome = Button ("AlmanacHome", pnlAlmanac, 170, 240, "Home");
 		Label ("lblName", pnlAlmanac, 20, 20);
 		Ctl<dfLabel> ("lblDescription", pnlAlmanac, 20, 60, 400, 60, "");
 		AlmanacPanelEvents ape = pnlAlmanac.gameObject.AddComponent<AlmanacPanelEvents>();
@@ -381,6 +383,9 @@ public static class Scenes {
 		Label ("lblPaused", pnlMenu, 140, 80, "Paused");
 		stats.MainMenu = pnlMenu.gameObject.AddComponent<dfRadialMenu>();
 
+		// the tutorial's panel wakes before the goals, as its Awake forces easy
+		TutorialEvents te = blnTutorial ? TutorialPanel (gui) : null;
+
 		// the goals
 		dfPanel pnlGoals = Ctl<dfPanel> ("Achievements", gui, 340, 160, 600, 400);
 		AchievementTracking act = pnlGoals.gameObject.AddComponent<AchievementTracking>();
@@ -497,16 +502,18 @@ public static class Scenes {
 		Go ("PlayerList").AddComponent<PlayerList>();
 
 		if (blnLevel2) {
+			dfSprite sprStop = Ctl<dfSprite> ("StopSprite", gui, 0, 0, 1280, 720);
 			dfPanel pnlStop = Ctl<dfPanel> ("StopPanel", gui, 340, 160, 600, 400);
 			StopNotReady snr = pnlStop.gameObject.AddComponent<StopNotReady>();
 			snr._panel = pnlStop;
 			Label ("lblStop", pnlStop, 20, 20, "Finish the level before on normal first.");
 			snr.btnBack = Button ("Back", pnlStop, 100, 300);
 			snr.btnHome = Button ("Home", pnlStop, 400, 300);
-			snr.sprStop = Go ("StopSprite");
+			snr.sprStop = sprStop.gameObject;
 		}
 
 		if (blnTutorial) {
+			te.achievementPanel = pnlGoals;
 			Tutorial (gui, pnlGoals, act.btnOK, btnYes, upe.btnLevelUp, cam1, cam2, arrGround);
 		}
 	}
@@ -544,10 +551,12 @@ public static class Scenes {
 		TutorialPlayBeginEvents tpbUpgraded = btnLevelUp.gameObject.AddComponent<TutorialPlayBeginEvents>();
 		tpbUpgraded.blnTowerUpgraded = true;
 		tpbUpgraded.tut = tp;
+	}
 
+	/// <summary>The tutorial's intro pages, which the goals panel waits behind.</summary>
+	static TutorialEvents TutorialPanel (dfGUIManager gui) {
 		dfPanel pnlTutorial = Ctl<dfPanel> ("TutorialPanel", gui, 200, 100, 880, 520);
 		TutorialEvents te = pnlTutorial.gameObject.AddComponent<TutorialEvents>();
-		te.achievementPanel = pnlGoals;
 		te.welcomePanel = Ctl<dfPanel> ("Welcome", pnlTutorial, 0, 0, 880, 520);
 		Label ("lblWelcome", te.welcomePanel, 300, 100, "Welcome, apprentice.");
 		te.btnTutorialReady = Button ("Ready", te.welcomePanel, 390, 400);
@@ -564,5 +573,6 @@ public static class Scenes {
 		te.btnNext = Button ("NextTut", te.basePanel, 760, 460, "Next");
 		te.btnPrevious = Button ("BackTut", te.basePanel, 20, 460, "Back", false);
 		te.btnPlayLevel = Button ("PlayLevel", te.basePanel, 390, 460, "Play");
+		return te;
 	}
 }

@@ -145,6 +145,12 @@ public class Enemy : MonoBehaviour {
 				stats.UpdateStats ();
 				lootSpawn.SpawnLoot ();
 				objHeart = null;
+				// Sets a stat flag from how far the monster got; exactly half sets neither flag.
+				if (aiPath.totalPointsRemaining < (int)(aiPath.totalPoints/2)){
+					stats.blnKillMoreHalf = true;
+				} else if (aiPath.totalPointsRemaining > (int)(aiPath.totalPoints/2)){
+					stats.blnKillLessHalf = true;
+				}
 				aiPath.totalPointsRemaining = 999;
 				aiPath.target = null;
 				animator.SetBool ("Dead", true);
@@ -240,12 +246,6 @@ public class Enemy : MonoBehaviour {
 	IEnumerator Inactivate () {
 		yield return new WaitForSeconds (fltWaitToInactivate);
 		blnDead = true;
-		// Sets a stat flag from how far the monster got; exactly half sets neither flag.
-		if (aiPath.totalPointsRemaining < (int)(aiPath.totalPoints/2)){
-			stats.blnKillMoreHalf = true;
-		} else if (aiPath.totalPointsRemaining > (int)(aiPath.totalPoints/2)){
-			stats.blnKillLessHalf = true;
-		}
 		aiPath.enabled = false;
 		gameObject.SetActive (false);
 	}

@@ -94,6 +94,7 @@ public class PlaceTowerRadialMenu : MonoBehaviour {
 		stats.am.PlayPlaceTower ();
 		blnMenuOn = false;
 		_radialMenu.Close ();
+		stats.ToggleRadius (false);
 		stats.UpdateStats ();
 		stats.Losemarker ();
 	}

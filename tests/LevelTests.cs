@@ -33,6 +33,8 @@ public class LevelTests : LevelTest {
 		Assert.NotNull (Host.Shown ("StopPanel"));
 		Assert.Null (Host.Shown ("Achievements"));
 		Assert.Contains ("sound: LoseHeart", lstOut);
+		Run ("tap 170 30", "wait 1");
+		Assert.Equal (0, Time.timeScale);
 		Run ("click Back");
 		Assert.Equal ("CakeWalk", Application.loadedLevelName);
 		Run ("load Level2", "click Home");
@@ -140,6 +142,7 @@ public class LevelTests : LevelTest {
 
 		stats.intCoins = 500;
 		Assert.NotNull (Place ("Wizard", -11, -2));
+		Assert.False (Get<Player> ("KnightTower").objRadius.activeSelf);
 		Assert.Equal ("0", Text ("lblWizard"));
 		Run ("tapworld -7 -4");
 		Assert.Null (Host.Shown ("Wizard"));
@@ -149,8 +152,8 @@ public class LevelTests : LevelTest {
 	[Fact]
 	public void TowersHitAMonsterInRangeUntilItDiesAndTheKillPaysAndGoesBackToThePool () {
 		Stats stats = Level ();
-		Player p = Place ("Wizard", -15, 2);
-		Run ("click Timer", "wait 1.2");
+		Player p = Place ("Wizard", 9, 2);
+		Run ("click Timer", "wait 12.5");
 		Enemy e = Get<Enemy> ("Skeleton");
 		Assert.Equal (5, e.fltHealth);
 		Assert.True (e.pb.IsVisible);
@@ -160,8 +163,8 @@ public class LevelTests : LevelTest {
 		Assert.Equal ("001", Text ("lblKills"));
 		Assert.Equal (200 - 100 + 5, stats.intCoins);
 		Assert.Contains ("sound: Coins", lstOut);
-		Assert.True (stats.blnKillLessHalf);
-		Assert.False (stats.blnKillMoreHalf);
+		Assert.True (stats.blnKillMoreHalf);
+		Assert.False (stats.blnKillLessHalf);
 		Assert.False (e.gameObject.activeSelf);
 	}
 

@@ -91,6 +91,11 @@ public class MenuTests : HostTest {
 		Assert.NotNull (GameObject.Find ("LockedModel"));
 		Run ("click Previous");
 		Assert.Equal ("Skeleton", Lbl ("lblName").Text);
+		Run ("click AlmanacHome");
+		Assert.Null (Host.Shown ("AlmanacPanel"));
+		Assert.Null (GameObject.Find ("SkeletonModel"));
+		Assert.NotNull (Host.Shown ("MainPanel"));
+		Assert.Equal ("sound: MenuNew", lstOut[lstOut.Count - 1]);
 
 		// Past the last entry, Next stays on it.
 		PlayerPrefs.SetInt ("CakeWalkEasyCompleted", 1);
@@ -153,8 +158,7 @@ public class MenuTests : HostTest {
 		Run ("wait 1.1");
 		Assert.True (anim.enabled);
 
-		Get<TakeAScreenShot> ("Main Camera").blnTakeShot = true;
-		Run ("wait 0.1");
+		Run ("shot");
 		Assert.Equal (1, Count ("screenshot: Screenshot.png x2"));
 
 		Run ("pinch 20");

@@ -27,6 +27,7 @@ public class TutorialTests : LevelTest {
 		Assert.NotNull (Host.Shown ("Intro3"));
 		Run ("click PlayLevel");
 		Assert.Null (Host.Shown ("TutorialPanel"));
+		Assert.Null (Host.Shown ("Goal2"));
 		Step ("click OK", "MoveCamera");
 		Assert.Null (Host.Shown ("MainLabel"));
 		Assert.Null (GameObject.Find ("EnemySpawner"));
