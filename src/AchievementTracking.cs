@@ -481,14 +481,11 @@ public class AchievementTracking : MonoBehaviour
         if (achType == Achievement.NoCash)
             return (stats.intCoins <= 10);
 
-        // Integer division makes this true only when the knight count is at least, and less than
-        // twice, both the druid and the dragon counts, each quotient being exactly 1. For example,
-        // 3 knights, 2 druids and 2 dragons give 1 + 1 = 2 and pass, although the counts differ.
-        // The positive checks come first so neither divisor can be zero.
+        // True only when the knight, druid and dragon counts are equal and none of them is zero.
         if (achType == Achievement.EqualTowers)
             return (stats.intKnightCount > 0 && stats.intDruidCount > 0 && stats.intDragonCount > 0 &&
-                   ((stats.intKnightCount / stats.intDruidCount) +
-                    (stats.intKnightCount / stats.intDragonCount) == 2));
+                   (stats.intKnightCount == stats.intDruidCount) &&
+                    (stats.intKnightCount == stats.intDragonCount));
 
         // These checks need exactly three, so a fourth gem of that colour fails the goal.
         if (achType == Achievement.ThreeBlue)

@@ -98,8 +98,6 @@ public class AlmanacPanelEvents : MonoBehaviour
 			lblName.Text = "Locked";
 			lblDescription.Text = "This creep has not yet been unlocked.";
 			objLocked.SetActive(true);
-			// Steps the index back one while the locked placeholder is shown.
-			intIndex--;
 		}
 	}
 }

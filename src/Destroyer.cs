@@ -202,6 +202,10 @@ public class Destroyer : MonoBehaviour {
 		if (objTowerTarget == null)
 		{
 			GetClosestTower();
+			if (objTowerTarget == null)
+			{
+				return;
+			}
 		}
 		GameObject objWeaponClone = CFX_SpawnSystem.GetNextActiveObject(objWeapon, true);
 		enemyScript.stats.am.PlayDestroyerEffect1();

@@ -10,8 +10,8 @@ public class DragonFire : MonoBehaviour {
 	public Vector3 v3Direction;
 	public Quaternion qtLookRotation;
 	// Use this for initialization
-	void Start () {
-		// Flies straight for 1 second before homing begins.
+	void OnEnable () {
+		// Flies straight for 1 second before homing begins, each time the pool hands it out.
 		fltTimeToTurn = Time.time + 1;
 	}
 	

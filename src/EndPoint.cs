@@ -20,7 +20,7 @@ public class EndPoint : MonoBehaviour {
 			
 			if (other.name.Contains("micro_ghoul"))//Death if micro ghoul
 			{
-				stats.intLost = stats.intHearts;
+				stats.intLost += stats.intHearts;
 				stats.intHearts = 0;
 				stats.UpdateStats();
 				

@@ -295,9 +295,8 @@ public class Stats : MonoBehaviour {
 			Application.LoadLevel("MainMenu");
 		}
 		
-		// GetKey is true on every frame the key is held, so holding Space toggles pause once per
-		// frame.
-		if(Input.GetKey(KeyCode.Space)) {
+		// GetKeyDown is true only on the frame the key goes down, so holding Space toggles pause once.
+		if(Input.GetKeyDown(KeyCode.Space)) {
 			if(Time.timeScale != 0) {
 				btnPause.Opacity = 0.45f;
 				btnPlay.Opacity = 1f;
@@ -679,8 +678,9 @@ public class Stats : MonoBehaviour {
 			}
 		}
 		
-		// Once no button or touch is held, the drag flag is cleared.
-		if(!Input.GetMouseButton(0) && !Input.GetMouseButtonUp(0) && Input.touchCount == 0 && blnCameraMoving) {
+		// Once no button or touch is held, the press and drag flags are cleared.
+		if(!Input.GetMouseButton(0) && !Input.GetMouseButtonUp(0) && Input.touchCount == 0) {
+			blnTouching = false;
 			blnCameraMoving = false;
 		}
 	}
@@ -809,24 +809,24 @@ public class Stats : MonoBehaviour {
 						dp2Events.GemEvent = Diamonds2PanelEvents.eventType.PathEvent;
 					}
 					
-					// Each gem button is active only when that colour is in stock. Its label is
-					// only refreshed in that case.
+					// Each gem button is active only when that colour is in stock. Its label always
+					// shows the count.
+					dp2Events.lblBlue.Text = intBlueDiamonds.ToString();
 					if(intBlueDiamonds > 0) {
-						dp2Events.lblBlue.Text = intBlueDiamonds.ToString();
 						dp2Events.btnBlue.enabled = true;
 					} else {
 						dp2Events.btnBlue.enabled = false;
 					}
 					
+					dp2Events.lblGreen.Text = intGreenDiamonds.ToString();
 					if(intGreenDiamonds > 0) {
-						dp2Events.lblGreen.Text = intGreenDiamonds.ToString();
 						dp2Events.btnGreen.enabled = true;
 					} else {
 						dp2Events.btnGreen.enabled = false;
 					}
 					
+					dp2Events.lblRed.Text = intRedDiamonds.ToString();
 					if(intRedDiamonds > 0) {
-						dp2Events.lblRed.Text = intRedDiamonds.ToString();
 						dp2Events.btnRed.enabled = true;
 					} else {
 						dp2Events.btnRed.enabled = false;
@@ -864,11 +864,9 @@ public class Stats : MonoBehaviour {
 			upgradeScript.btnDiamonds.enabled = false;
 		}
 		
-		// A cursed tower cannot level up. The early return also leaves the sell button in whatever
-		// state it was last set.
+		// A cursed tower cannot level up.
 		if(upgradeScript.playerScript.blnCursed) {
 			upgradeScript.btnLevelUp.Disable();
-			return;
 		} else {
 			if(upgradeScript.playerScript.intLevelUpPoints <= 0) {
 				upgradeScript.lblCost.Text = "Max";

@@ -157,26 +157,26 @@ public class UpgradePanelEvents : MonoBehaviour {
 	{
 		_DiamondMenu.transform.position = this.transform.position;
 		dp2Events.GemEvent = Diamonds2PanelEvents.eventType.PlayerEvent;
+		dp2Events.lblBlue.Text = stats.intBlueDiamonds.ToString();
 		if (stats.intBlueDiamonds > 0)
 		{
-			dp2Events.lblBlue.Text = stats.intBlueDiamonds.ToString();
 			dp2Events.btnBlue.enabled = true;
 		}
 		else
 		{
 			dp2Events.btnBlue.enabled = false;
 		}
+		dp2Events.lblGreen.Text = stats.intGreenDiamonds.ToString();
 		if (stats.intGreenDiamonds > 0)
 		{
-			dp2Events.lblGreen.Text = stats.intGreenDiamonds.ToString();
 			dp2Events.btnGreen.enabled = true;
 		}
 		else{
 			dp2Events.btnGreen.enabled = false;
 		}
+		dp2Events.lblRed.Text = stats.intRedDiamonds.ToString();
 		if (stats.intRedDiamonds > 0)
 		{
-			dp2Events.lblRed.Text = stats.intRedDiamonds.ToString();
 			dp2Events.btnRed.enabled = true;
 		}
 		else{

@@ -275,9 +275,9 @@ public class LevelTests : LevelTest {
 		Assert.Null (Host.Shown ("PauseMenu"));
 		Assert.Equal (1, Time.timeScale);
 
-		Run ("key Space");
+		Run ("key Space", "key Space");
 		Assert.Equal (0, Time.timeScale);
-		Run ("key Space");
+		Run ("wait 0.1", "key Space");
 		Assert.Equal (1, Time.timeScale);
 
 		Run ("drag 3 -2");

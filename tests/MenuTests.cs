@@ -90,10 +90,10 @@ public class MenuTests : HostTest {
 		Assert.Equal ("Locked", Lbl ("lblName").Text);
 		Assert.NotNull (GameObject.Find ("LockedModel"));
 		Run ("click Previous");
-		Assert.Equal ("Skeleton", Lbl ("lblName").Text);
+		Assert.Equal ("Bat", Lbl ("lblName").Text);
 		Run ("click AlmanacHome");
 		Assert.Null (Host.Shown ("AlmanacPanel"));
-		Assert.Null (GameObject.Find ("SkeletonModel"));
+		Assert.Null (GameObject.Find ("BatModel"));
 		Assert.NotNull (Host.Shown ("MainPanel"));
 		Assert.Equal ("sound: MenuNew", lstOut[lstOut.Count - 1]);
 

@@ -118,6 +118,10 @@ public class MonsterTests : LevelTest {
 		Assert.Equal (intCoins, stats.intCoins);
 		Assert.Contains ("sound: DestroyerEffect1", lstOut);
 		Assert.Contains ("sound: DestroyerEffect2", lstOut);
+
+		// The roar clip's Attack with no tower left to pick fires nothing.
+		e.gameObject.SendMessage ("Attack");
+		Assert.DoesNotContain (lstOut, s => s.StartsWith ("exception"));
 	}
 
 	[Fact]

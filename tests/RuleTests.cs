@@ -85,7 +85,7 @@ public class RuleTests : LevelTest {
 		act.achievementArray[0].ach = AchievementTracking.Achievement.EqualTowers;
 		act.achievementArray[1].ach = AchievementTracking.Achievement.CreepStopper;
 		act.achievementArray[2].ach = AchievementTracking.Achievement.Thrifty;
-		stats.intKnightCount = 3;
+		stats.intKnightCount = 2;
 		stats.intDruidCount = 2;
 		stats.intDragonCount = 2;
 		stats.blnKillLessHalf = true;
@@ -95,6 +95,9 @@ public class RuleTests : LevelTest {
 		Assert.True (act.achievementArray[1].cb.IsChecked);
 		Assert.False (act.achievementArray[2].cb.IsChecked);
 		act.achievementArray[0].cb.IsChecked = false;
+		stats.intKnightCount = 3;
+		act.CalculateAchievements ();
+		Assert.False (act.achievementArray[0].cb.IsChecked);
 		stats.intDragonCount = 0;
 		stats.blnKillMoreHalf = true;
 		act.CalculateAchievements ();

@@ -228,6 +228,7 @@ namespace UnityEngine
 	public static class Input
 	{
 		public static readonly HashSet<KeyCode> setKeys = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> setKeysBefore = new HashSet<KeyCode>();
 		public static readonly Dictionary<string, float> dicAxes = new Dictionary<string, float>();
 		public static readonly List<Touch> lstTouches = new List<Touch>();
 		public static bool blnMouseHeld, blnMouseUp;
@@ -235,10 +236,12 @@ namespace UnityEngine
 		public static int touchCount { get { return lstTouches.Count; } }
 		public static Touch GetTouch(int index) { return lstTouches[index]; }
 		public static bool GetKey(KeyCode key) { return setKeys.Contains(key); }
+		/// <summary>True on the frame the key goes down: held now and not in the frame before.</summary>
+		public static bool GetKeyDown(KeyCode key) { return setKeys.Contains(key) && !setKeysBefore.Contains(key); }
 		public static bool GetMouseButton(int button) { return button == 0 && blnMouseHeld; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && blnMouseUp; }
 		public static float GetAxis(string axisName) { return dicAxes.TryGetValue(axisName, out float f) ? f : 0; }
-		internal static void Clear() { setKeys.Clear(); dicAxes.Clear(); lstTouches.Clear(); blnMouseUp = false; }
+		internal static void Clear() { setKeysBefore.Clear(); setKeysBefore.UnionWith(setKeys); setKeys.Clear(); dicAxes.Clear(); lstTouches.Clear(); blnMouseUp = false; }
 	}
 
 	public static class Application
