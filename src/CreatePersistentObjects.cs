@@ -12,7 +12,7 @@ public class CreatePersistentObjects : MonoBehaviour
 	{
 		foreach( GameObject g in objToCreate)
 		{
-			var o = GameObject.Find(g.name) as GameObject;
+			var o = GameObject.Find(g.name);
 			
 			if(o == null)
 			{

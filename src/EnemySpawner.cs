@@ -74,7 +74,7 @@ public class EnemySpawner : MonoBehaviour {
 		intLevelEnd = objEnemyArray.GetUpperBound(0);
 		// Must run before anything decrements the counts, because it also records IntOriginalCreep
 		// values for looping.
-		GameObject.Find("Stats").GetComponent<Stats>().intTotalCreeps = CountCreeps();
+		stats.intTotalCreeps = CountCreeps();
 		
 		fltTimeToResume = fltTimeToWait + Time.time;
 		
@@ -352,7 +352,7 @@ public class EnemySpawner : MonoBehaviour {
 			Enemy eTemp = obj.GetComponent <Enemy>();
 			// Monsters already walking to the removed target are redirected and repathed at once.
 			if (eTemp.aiPath.target == oldTarget.transform) {
-				eTemp.aiPath.target =  NewTargets[Random.Range (0, total +1)].gameObject.transform;
+				eTemp.aiPath.target =  NewTargets[Random.Range (0, total +1)].transform;
 				eTemp.aiPath.SearchPath ();		//redo path
 			}
 		}

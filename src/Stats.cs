@@ -95,7 +95,7 @@ public class Stats : MonoBehaviour {
     {
 		
 		am = GameObject.Find("AudioManager").GetComponent<AudioMaster> ();
-		container = GetComponent<dfPanel>() as dfPanel;
+		container = GetComponent<dfPanel>();
 		
 		lblKills = container.Find("lblKills") as dfLabel;
 		lblCoins = container.Find("lblCoins") as dfLabel;

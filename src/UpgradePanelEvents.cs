@@ -47,8 +47,8 @@ public class UpgradePanelEvents : MonoBehaviour {
 		_radialMenu = _panel.GetComponent<dfRadialMenu>();
 		dp2Events = _DiamondMenu.GetComponent<Diamonds2PanelEvents>();
 		stats = gameObject.transform.root.FindChild("Stats").GetComponent<Stats>();
-		lblCost = base.GetComponent<dfPanel>().Find("lblCost") as dfLabel;
-		lblSell = base.GetComponent<dfPanel>().Find("lblSell") as dfLabel;
+		lblCost = GetComponent<dfPanel>().Find("lblCost") as dfLabel;
+		lblSell = GetComponent<dfPanel>().Find("lblSell") as dfLabel;
 		ce = _panelConfirm.GetComponent<ConfirmEvents>();
 	}
 	public void ManageMenu()

@@ -96,7 +96,7 @@ public class Vortex : MonoBehaviour {
             if(blnActivateOnDie == true)
             {
                 objVortextToActivate.SetActive(true);
-                objHearts = new GameObject[1]{objVortextToActivate.gameObject};
+                objHearts = new GameObject[1]{objVortextToActivate};
             }
             else
                 objHearts= GameObject.FindGameObjectsWithTag("Heart");
