@@ -31,17 +31,17 @@ public class Demon : MonoBehaviour {
 		{
 			if (hitColliders[x].transform.root.GetInstanceID() != transform.root.GetInstanceID())
 			{
-				Enemy EnemyScript = hitColliders[x].GetComponent<Enemy>();
-				if (EnemyScript.fltHealth > 0)
+				Enemy eTemp = hitColliders[x].GetComponent<Enemy>();
+				if (eTemp.fltHealth > 0)
 				{
-					EnemyScript.fltHealth += fltHealAmount;
+					eTemp.fltHealth += fltHealAmount;
 					GameObject healEffect = GetNextObject(objHealEffect);
-					healEffect.transform.position = EnemyScript.transform.position;
-					if (EnemyScript.fltHealth > EnemyScript.pb.MaxValue)
+					healEffect.transform.position = eTemp.transform.position;
+					if (eTemp.fltHealth > eTemp.pb.MaxValue)
 					{
-						EnemyScript.pb.MaxValue = EnemyScript.fltHealth;
+						eTemp.pb.MaxValue = eTemp.fltHealth;
 					}
-					EnemyScript.pb.Value = EnemyScript.fltHealth;
+					eTemp.pb.Value = eTemp.fltHealth;
 				}
 			}
 		}

@@ -139,17 +139,17 @@ public class Stats : MonoBehaviour {
 		mainCamera2.enabled = false;
 		mainCamera1.enabled = true;
 		lblFps.IsVisible = false;
-		int randomRand = UnityEngine.Random.Range(0, 100);
+		int intRoll = UnityEngine.Random.Range(0, 100);
 		
 		// Forcing the roll to 0 keeps the tutorial out of both ad ranges.
 		if(Application.loadedLevelName == "Tutorial") {
-			randomRand = 0;
+			intRoll = 0;
 		}
 		
 		// Random.Range(0, 100) with int arguments returns 0 to 99. Rolls 31 to 65 (35%) try ad
 		// type 2 first, then type 1. Rolls 91 to 99 (9%) try type 1 first, then type 2. Anything
 		// else shows no ad. The revenue counter only goes up when an ad is actually shown.
-		if(randomRand > 30 && randomRand < 66) {
+		if(intRoll > 30 && intRoll < 66) {
 			if(Appodeal.isLoaded(2)){
 				Appodeal.show(2);
 				pd.intAdRevenue += 1;
@@ -157,7 +157,7 @@ public class Stats : MonoBehaviour {
 				Appodeal.show(1);
 				pd.intAdRevenue += 1;
 			}
-		} else if (randomRand > 90) {
+		} else if (intRoll > 90) {
 			if(Appodeal.isLoaded(1)) {
 				Appodeal.show(1);
 				pd.intAdRevenue += 1;
