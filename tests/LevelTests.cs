@@ -2,7 +2,7 @@ using Rotorz.Tile;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 11 to 20: level play on CakeWalk and Level2.</summary>
+/// <summary>Level play on CakeWalk and Level2.</summary>
 public class LevelTests : LevelTest {
 
 	[Fact]

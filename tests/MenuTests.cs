@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 to 9 and 35: the splash, the main menu's parts, the story board, the ads screen, the scene helpers.</summary>
+/// <summary>The splash, the main menu's parts, the story board, the ads screen, the scene helpers.</summary>
 public class MenuTests : HostTest {
 
 	static dfLabel Lbl (string strName) {

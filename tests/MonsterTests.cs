@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 21 to 33: the monsters' specials and the level's objects.</summary>
+/// <summary>The monsters' specials and the level's objects.</summary>
 public class MonsterTests : LevelTest {
 
 	static float PanicUntil (Player p) {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 34: the tutorial, each step passing on its deed.</summary>
+/// <summary>The tutorial, each step passing on its deed.</summary>
 public class TutorialTests : LevelTest {
 
 	void Step (string strCommand, string strNext) {
