@@ -366,7 +366,6 @@ public class Stats : MonoBehaviour {
 	}
 	
 	private void PlayerDataUpdate() {
-		PlayerData pd = GameObject.Find("PlayerDataManager").GetComponent<PlayerData>();
 		
 		act._panel.enabled = true;
 		
