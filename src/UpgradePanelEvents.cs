@@ -47,8 +47,8 @@ public class UpgradePanelEvents : MonoBehaviour {
 		_radialMenu = _panel.GetComponent<dfRadialMenu>();
 		dp2Events = _DiamondMenu.GetComponent<Diamonds2PanelEvents>();
 		stats = gameObject.transform.root.FindChild("Stats").GetComponent<Stats>();
-		lblCost = GetComponent<dfPanel>().Find("lblCost") as dfLabel;
-		lblSell = GetComponent<dfPanel>().Find("lblSell") as dfLabel;
+		lblCost = _panel.Find("lblCost") as dfLabel;
+		lblSell = _panel.Find("lblSell") as dfLabel;
 		ce = _panelConfirm.GetComponent<ConfirmEvents>();
 	}
 	public void ManageMenu()
